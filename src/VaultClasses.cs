@@ -141,6 +141,7 @@ namespace Vault___Secure_File_Storage
         }
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
+            MenuInflater.Inflate(Resource.Menu.menu_main, menu);
             return true;
         }
         //What happens when an item is selected off the dropdown
@@ -462,7 +463,7 @@ namespace Vault___Secure_File_Storage
         /// case-sensitive substring test, not an ends-with test: "a.mp3.jpg" is classed by
         /// whichever list is checked first.
         /// </summary>
-        private string CheckFileType(string filename)//Called by LoadFromDir() to classify file
+        internal static string CheckFileType(string filename)//Called by LoadFromDir() to classify file
         {
             var photo = SVariables.PhotosExtensions();
             foreach (var p in photo)
@@ -510,6 +511,7 @@ namespace Vault___Secure_File_Storage
         }
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
+            MenuInflater.Inflate(Resource.Menu.menu_main, menu);
             return true;
         }
         //What happens when an item is selected off the dropdown
@@ -682,6 +684,7 @@ namespace Vault___Secure_File_Storage
         }
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
+            MenuInflater.Inflate(Resource.Menu.menu_main, menu);
             return true;
         }
         //What happens when an item is selected off the dropdown

@@ -463,7 +463,7 @@ namespace Vault___Secure_File_Storage
         /// case-sensitive substring test, not an ends-with test: "a.mp3.jpg" is classed by
         /// whichever list is checked first.
         /// </summary>
-        internal static string CheckFileType(string filename)//Called by LoadFromDir() to classify file
+        internal static string CheckFileType(string filename)//Called by LoadFromDir() and MainActivity to classify file
         {
             var photo = SVariables.PhotosExtensions();
             foreach (var p in photo)

@@ -12,74 +12,73 @@
 
 namespace Vault___Secure_File_Storage
 {
-	
-	
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
-	public partial class Resource
-	{
-		
-		public partial class Drawable
-		{
-			public const int android = 2130837504;
-			public const int audio = 2130837505;
-			public const int excel = 2130837506;
-			public const int folder = 2130837507;
-			public const int image = 2130837508;
-			public const int pause_circle = 2130837509;
-			public const int pdf = 2130837510;
-			public const int play_circle = 2130837511;
-			public const int powerpoint = 2130837512;
-			public const int unknown = 2130837513;
-			public const int video = 2130837514;
-			public const int word = 2130837515;
-		}
-		
-		public partial class Id
-		{
-			public const int button1 = 2131034112;
-			public const int button2 = 2131034113;
-			public const int button3 = 2131034114;
-			public const int button4 = 2131034115;
-			public const int helpTitle = 2131034116;
-			public const int help_answer = 2131034117;
-			public const int imageButton1 = 2131034118;
-			public const int imageView1 = 2131034119;
-			public const int listView1 = 2131034120;
-			public const int menu_about = 2131034121;
-			public const int menu_help = 2131034122;
-			public const int output = 2131034123;
-			public const int seekBar1 = 2131034124;
-			public const int textView1 = 2131034125;
-			public const int textView10 = 2131034126;
-			public const int textView14 = 2131034127;
-			public const int textView2 = 2131034128;
-			public const int textView7 = 2131034129;
-			public const int toolbar = 2131034130;
-			public const int txtTitle = 2131034131;
-		}
-		
-		public partial class Layout
-		{
-			public const int About = 2130903040;
-			public const int AudioPlayer = 2130903041;
-			public const int FileBrowser = 2130903042;
-			public const int FileProperties = 2130903043;
-			public const int help_layout = 2130903044;
-			public const int helper_layout = 2130903045;
-			public const int imageviewer_layout = 2130903046;
-			public const int Main = 2130903047;
-			public const int v2files_list = 2130903048;
-		}
-		
-		public partial class Menu
-		{
-			public const int menu_main = 2131099648;
-		}
-		
-		public partial class Style
-		{
-			public const int AppCompatAlertDialogStyle = 2131165184;
-		}
-	}
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
+    public partial class Resource
+    {
+
+        public partial class Drawable
+        {
+            public const int android = 2130837504;
+            public const int audio = 2130837505;
+            public const int excel = 2130837506;
+            public const int folder = 2130837507;
+            public const int image = 2130837508;
+            public const int pause_circle = 2130837509;
+            public const int pdf = 2130837510;
+            public const int play_circle = 2130837511;
+            public const int powerpoint = 2130837512;
+            public const int unknown = 2130837513;
+            public const int video = 2130837514;
+            public const int word = 2130837515;
+        }
+
+        public partial class Id
+        {
+            public const int button1 = 2131034112;
+            public const int button2 = 2131034113;
+            public const int button3 = 2131034114;
+            public const int button4 = 2131034115;
+            public const int helpTitle = 2131034116;
+            public const int help_answer = 2131034117;
+            public const int imageButton1 = 2131034118;
+            public const int imageView1 = 2131034119;
+            public const int listView1 = 2131034120;
+            public const int menu_about = 2131034121;
+            public const int menu_help = 2131034122;
+            public const int output = 2131034123;
+            public const int seekBar1 = 2131034124;
+            public const int textView1 = 2131034125;
+            public const int textView10 = 2131034126;
+            public const int textView14 = 2131034127;
+            public const int textView2 = 2131034128;
+            public const int textView7 = 2131034129;
+            public const int toolbar = 2131034130;
+            public const int txtTitle = 2131034131;
+        }
+
+        public partial class Layout
+        {
+            public const int About = 2130903040;
+            public const int AudioPlayer = 2130903041;
+            public const int FileBrowser = 2130903042;
+            public const int FileProperties = 2130903043;
+            public const int help_layout = 2130903044;
+            public const int helper_layout = 2130903045;
+            public const int imageviewer_layout = 2130903046;
+            public const int Main = 2130903047;
+            public const int v2files_list = 2130903048;
+        }
+
+        public partial class Menu
+        {
+            public const int menu_main = 2131099648;
+        }
+
+        public partial class Style
+        {
+            public const int AppCompatAlertDialogStyle = 2131165184;
+        }
+    }
 }
 #pragma warning restore 1591

@@ -43,6 +43,8 @@ namespace Android.App
             var dialog = activity.dialog;
             var view = activity.Resources.ids.TryGetValue(arg, out var id) ? activity.content.FindViewById<View>(id) : null;
             var list = activity.content.All().OfType<ListView>().FirstOrDefault();
+            var seekBar = activity.content.All().OfType<SeekBar>().FirstOrDefault();
+            var menuItem = activity.menu.items.Find(i => i.ItemId == id);
             var isRow = int.TryParse(arg, out var row) && row >= 0 && row < (list?.Adapter?.Count ?? 0);
             if (dialog != null && words[0] != "ok" && words[0] != "cancel" && words[0] != "back" && !(words[0] == "type" && arg == "dialog"))
                 return "a dialog is shown: ok, cancel, back or type dialog TEXT";
@@ -71,11 +73,11 @@ namespace Android.App
                 case "hold" when isRow:
                     list.Tap(row, words[0] == "hold");
                     break;
-                case "seek" when int.TryParse(arg, out var ms) && activity.content.All().OfType<SeekBar>().Any():
-                    activity.content.All().OfType<SeekBar>().First().Seek(ms);
+                case "seek" when int.TryParse(arg, out var ms) && seekBar != null:
+                    seekBar.Seek(ms);
                     break;
-                case "menu" when activity.menu.items.Any(i => i.ItemId == id):
-                    activity.OnOptionsItemSelected(activity.menu.items.First(i => i.ItemId == id));
+                case "menu" when menuItem != null:
+                    activity.OnOptionsItemSelected(menuItem);
                     break;
                 case "up":
                     activity.OnOptionsItemSelected(new MenuItem { ItemId = Android.Resource.Id.Home });

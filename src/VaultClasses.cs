@@ -232,7 +232,7 @@ namespace Vault___Secure_File_Storage
         }
         /// <summary>
         /// Shared by every adapter instance. GetView overwrites it with the thumbnail ImageView's
-        /// width, and LoadFromDir reads it when scaling photo thumbnails.
+        /// width once laid out, and LoadFromDir reads it when scaling photo thumbnails.
         /// </summary>
         public static int size = 40;//This is the height and width of the picture thumbnail 
         public override File_B this[int index]
@@ -251,9 +251,11 @@ namespace Vault___Secure_File_Storage
             view.FindViewById<TextView>(Resource.Id.txtTitle).Text = item.Title;
             view.FindViewById<TextView>(Resource.Id.textView2).Text = item.Type;
             view.FindViewById<ImageView>(Resource.Id.imageView1).SetImageBitmap(item.bitmap);
-            // The width is 0 until the view has been laid out, so a freshly inflated row can set
-            // size to 0.
-            size = view.FindViewById<ImageView>(Resource.Id.imageView1).Width;//Sets size of picture thumbnail based on the width of the image view
+            // The width is 0 until the view has been laid out, so a freshly inflated row keeps the
+            // last size.
+            var width = view.FindViewById<ImageView>(Resource.Id.imageView1).Width;
+            if (width > 0)
+                size = width;//Sets size of picture thumbnail based on the width of the image view
             return view;
         }
     }
@@ -382,9 +384,9 @@ namespace Vault___Secure_File_Storage
                             try
                             {
                                 // FBAdapter.size is the last measured ImageView width, or 40
-                                // before any row has been drawn. If it is 0 or the bytes don't
-                                // decode, scaling throws and the catch falls back to the generic
-                                // image icon.
+                                // before any row has been drawn. If the bytes don't decode,
+                                // scaling throws and the catch falls back to the generic image
+                                // icon.
                                 files.Add(new File_B { bitmap = Bitmap.CreateScaledBitmap(BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length), FBAdapter.size, FBAdapter.size, false), Title = file_name, Type = "Photo" });
                             }
                             catch

@@ -48,6 +48,8 @@ namespace Android.Views
     {
         internal int id;
         internal readonly List<View> children = new List<View>();
+        // The width from the layout file; Width takes it only when a list lays its row out.
+        internal int layoutWidth;
 
         public int Width { get; internal set; }
         public event EventHandler Click;
@@ -109,7 +111,7 @@ namespace Android.Views
             var view = (View)Activator.CreateInstance(kinds[element.Name.LocalName]);
             view.id = Id(res, element);
             int.TryParse(((string)element.Attribute(android + "layout_width"))?.Replace("dp", ""), out var width);
-            view.Width = width;
+            view.layoutWidth = width;
             if (view is TextView text)
                 text.Text = (string)element.Attribute(android + "text");
             if (view is ImageView image)
@@ -253,6 +255,7 @@ namespace Android.Widget
         public BaseAdapter Adapter { get; set; }
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        readonly List<View> rows = new List<View>();
 
         internal void Tap(int position, bool hold)
         {
@@ -262,13 +265,21 @@ namespace Android.Widget
                 ItemClick?.Invoke(this, new ItemClickEventArgs { Position = position });
         }
 
-        // One line a row, from the row view that the adapter makes.
+        // One line a row, from the row view that the adapter makes. A row made before is handed back to be
+        // reused; a new one is laid out only after the adapter returns it, so its widths are 0 until then.
         internal override string Show(Resources res)
         {
-            var rows = "";
+            var lines = "";
             for (int i = 0; i < (Adapter?.Count ?? 0); i++)
-                rows += $"\n  [{i}] " + string.Join(" | ", Adapter.GetView(i, null, this).All().Select(v => v.Show(res)).Where(s => s != null));
-            return rows;
+            {
+                var row = Adapter.GetView(i, i < rows.Count ? rows[i] : null, this);
+                if (i == rows.Count)
+                    rows.Add(row);
+                foreach (var view in row.All())
+                    view.Width = view.layoutWidth;
+                lines += $"\n  [{i}] " + string.Join(" | ", row.All().Select(v => v.Show(res)).Where(s => s != null));
+            }
+            return lines;
         }
     }
 

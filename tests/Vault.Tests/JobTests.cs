@@ -233,10 +233,14 @@ namespace Vault.Tests
         {
             File.WriteAllBytes(Sd("real.png"), Png);
             File.WriteAllBytes(Sd("broken.png"), new byte[] { 1, 2, 3 });
+            Directory.CreateDirectory(Sd("pics"));
+            File.WriteAllBytes(Sd("pics/in.png"), Png);
             Start();
             var screen = Do("tap button1");
             Assert.Contains("40x40 | real.png | Photo", screen);
             Assert.Contains("image | broken.png | Photo", screen);
+            // The rows just shown were new, and a folder opened after them still gets thumbnails.
+            Assert.Contains("40x40 | in.png | Photo", Do("item 0"));
             SVariables.ShowThumbs = false;
             Assert.Contains("image | real.png | Photo", Do("back", "tap button1"));
         }

@@ -660,19 +660,27 @@ namespace Vault___Secure_File_Storage
                             //This creates export directory if it doesn't exist
                             if (!Directory.Exists(SVariables.EXPORT_PATH))//If export directory doesn't exist create a new one
                             Directory.CreateDirectory(SVariables.EXPORT_PATH);
-                        // Creates or truncates the export file first. WriteAllBytes below replaces
-                        // its contents anyway, so an older export with the same name is
-                        // overwritten.
-                        File.Create(Path.Combine(SVariables.EXPORT_PATH, textView1.Text)).Close();
-                        // This reverses EncryptFile: raw bytes are turned into Base64, decrypted
-                        // to Base64 plaintext, then decoded back to bytes.
-                        var bytes = File.ReadAllBytes(Path.Combine(SVariables.FILE_PATH, textView1.Text));
-                        var encpass = Convert.ToBase64String(bytes);
-                        var decbytes = Crypto.Decrypt(encpass, code);
-                        byte[] decbytes2 = Convert.FromBase64String(decbytes);
-                        File.WriteAllBytes(Path.Combine(SVariables.EXPORT_PATH, textView1.Text), decbytes2);
-                        Android.Widget.Toast.MakeText(this, "File Has Been Exported", Android.Widget.ToastLength.Long).Show();
-                        this.Finish();
+                        try
+                        {
+                            // This reverses EncryptFile: raw bytes are turned into Base64, decrypted
+                            // to Base64 plaintext, then decoded back to bytes.
+                            var bytes = File.ReadAllBytes(Path.Combine(SVariables.FILE_PATH, textView1.Text));
+                            var encpass = Convert.ToBase64String(bytes);
+                            var decbytes = Crypto.Decrypt(encpass, code);
+                            byte[] decbytes2 = Convert.FromBase64String(decbytes);
+                            // Creates or truncates the export file once the data has decrypted.
+                            // WriteAllBytes below replaces its contents anyway, so an older export
+                            // with the same name is overwritten.
+                            File.Create(Path.Combine(SVariables.EXPORT_PATH, textView1.Text)).Close();
+                            File.WriteAllBytes(Path.Combine(SVariables.EXPORT_PATH, textView1.Text), decbytes2);
+                            Android.Widget.Toast.MakeText(this, "File Has Been Exported", Android.Widget.ToastLength.Long).Show();
+                            this.Finish();
+                        }
+                        catch (System.Security.Cryptography.CryptographicException)
+                        {
+                            //The launcher takes any passcode, so a wrong one is only found here
+                            Toast.MakeText(this, "Error: PassCode Is Incorrect", ToastLength.Long).Show();
+                        }
                     }
                 });
                 dialog.SetNegativeButton("Cancel", (sender, args) =>

@@ -255,6 +255,9 @@ namespace Vault.Tests
             var screen = Do("item 0");
             Assert.Contains("toast: Error: PassCode Is Incorrect", screen);
             Assert.Contains("== Vault ==", screen);
+            // Nor does it export one, even when typed again.
+            Assert.Contains("toast: Error: PassCode Is Incorrect", Do("hold 0", "tap button4", "type dialog 9999", "ok"));
+            Assert.False(File.Exists(Path.Combine(SVariables.EXPORT_PATH, "photo.png")));
         }
 
         [Fact]

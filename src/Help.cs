@@ -26,8 +26,8 @@ namespace Vault___Secure_File_Storage
             listView = FindViewById<ListView>(Resource.Id.listView1);
 
             // This adapter starts over an empty list; LoadFAQ replaces it once the entries exist.
-            HAdapter adpater = new HAdapter(this, helpList);
-            listView.Adapter = adpater;
+            HAdapter adapter = new HAdapter(this, helpList);
+            listView.Adapter = adapter;
 
             LoadFAQ();
         }
@@ -68,8 +68,8 @@ namespace Vault___Secure_File_Storage
                 helpList.Add(new Helper { Question = Questions[i], Answer = Answers[i] });
             }
 
-            HAdapter adpater = new HAdapter(this, helpList);
-            listView.Adapter = adpater;
+            HAdapter adapter = new HAdapter(this, helpList);
+            listView.Adapter = adapter;
         }
 
     }

@@ -74,20 +74,18 @@ namespace Vault___Secure_File_Storage
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetHomeButtonEnabled(true);
             imageButton1 = FindViewById<ImageButton>(Resource.Id.imageButton1);
-            // The field names are crossed over relative to the layout ids. textView1 shows the
-            // file name and textView2 shows the duration.
-            textView1 = FindViewById<TextView>(Resource.Id.textView2);
-            textView2 = FindViewById<TextView>(Resource.Id.textView1);
+            textView2 = FindViewById<TextView>(Resource.Id.textView2);
+            textView1 = FindViewById<TextView>(Resource.Id.textView1);
             seekBar1 = FindViewById<SeekBar>(Resource.Id.seekBar1);
             update = new Task(()=>
             {
                 UpdatePosition();
             });
-            textView1.SetSingleLine();
+            textView2.SetSingleLine();
             var b = this.Intent.Extras;
             if(b != null)
             {
-                textView1.Text = string.Format("File: {0}", b.GetString("Name"));
+                textView2.Text = string.Format("File: {0}", b.GetString("Name"));
                 mp = new MediaPlayer();
                 // "File" must hold a URI string that Android.Net.Uri can parse.
                 mp.SetDataSource(this, Android.Net.Uri.Parse(b.GetString("File")));
@@ -120,7 +118,7 @@ namespace Vault___Secure_File_Storage
         {
             try
             {
-                while (mp != null && mp.IsPlaying==true)
+                while (mp != null && mp.IsPlaying)
                 {
                     seekBar1.Progress = mp.CurrentPosition;
                     // An empty catch: any exception, including one thrown if the player is
@@ -185,7 +183,7 @@ namespace Vault___Secure_File_Storage
             var minutes = pos / 60 - hours * 60;
             var secs = pos - hours * 3600 - minutes * 60;
             String result = string.Format("{0} Hours: {1} Minutes: {2} Seconds", hours, minutes, secs);
-            textView2.Text = string.Format("Duration: {0}",result);
+            textView1.Text = string.Format("Duration: {0}",result);
             seekBar1.Max = mp.Duration;
             // Playback starts on its own once prepared, with a polling thread to drive the seek
             // bar.

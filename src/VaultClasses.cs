@@ -297,7 +297,7 @@ namespace Vault___Secure_File_Storage
                 if (CurrentDir != SVariables.EXTSTORFULL)
                 {//This moves up to the parent directory
                     // FullName of the parent keeps CurrentDir in the same form as the root, so the
-                    // root check on line 268 still matches once the walk gets back up.
+                    // root check above still matches once the walk gets back up.
                     CurrentDir = Directory.GetParent(CurrentDir).FullName;
                     LoadFromDir(CurrentDir);
                 }
@@ -314,7 +314,7 @@ namespace Vault___Secure_File_Storage
         {
             // Only LoadFromDir's directory loop sets Type to "Folder"; every file entry gets some
             // other Type.
-            if(adapter.GetType(e.Position).ToString().Contains("Folder"))//If click item is a folder..load it's contents to listview
+            if(adapter.GetType(e.Position).Contains("Folder"))//If click item is a folder..load it's contents to listview
             {
                 newdirectory = Path.Combine(CurrentDir, adapter.GetItem(e.Position).ToString());
                 CurrentDir = newdirectory;

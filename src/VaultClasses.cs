@@ -597,7 +597,6 @@ namespace Vault___Secure_File_Storage
                         }
                         else if (conditionmet && !File.Exists(path))
                         {
-                            path = Path.Combine(SVariables.FILE_PATH, editText.Text + (Path.GetExtension(Path.Combine(SVariables.FILE_PATH, textView1.Text))));
                             // Copy then delete, so the old file is removed only after the new copy
                             // exists.
                             File.Copy(Path.Combine(SVariables.FILE_PATH, textView1.Text), path);
@@ -663,8 +662,8 @@ namespace Vault___Secure_File_Storage
                             // This reverses EncryptFile: raw bytes are turned into Base64, decrypted
                             // to Base64 plaintext, then decoded back to bytes.
                             var bytes = File.ReadAllBytes(Path.Combine(SVariables.FILE_PATH, textView1.Text));
-                            var encpass = Convert.ToBase64String(bytes);
-                            var decbytes = Crypto.Decrypt(encpass, code);
+                            var encdata = Convert.ToBase64String(bytes);
+                            var decbytes = Crypto.Decrypt(encdata, code);
                             byte[] decbytes2 = Convert.FromBase64String(decbytes);
                             // Creates or truncates the export file once the data has decrypted.
                             // WriteAllBytes below replaces its contents anyway, so an older export
